@@ -134,7 +134,7 @@ public class ArrowMove : MonoBehaviour
     public void ReSet()
     {
         TutorialOn = ObscuredPrefs.GetInt("TutorialOn", 0);
-        TotalScore = ObscuredPrefs.GetFloat("TotalScore", 0f);
+        TotalScore = PlayerPrefs.GetFloat("TotalScore", 0f);
         ContinueStart = ObscuredPrefs.GetInt("ShowUI" , 0);
         
        if (TutorialOn == 0)

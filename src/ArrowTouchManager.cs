@@ -182,6 +182,7 @@ public class ArrowTouchManager : MonoBehaviour
     {
         yield return new WaitForSeconds(0.7f);
         PositionManager.GetComponent<positionManager>().SetPosition(); 
+        this.gameObject.GetComponent<ArrowMove>().ReSet();
         EffectManager.GetComponent<EffectManager>().ReSet(); 
         BackGroundManager.GetComponent<BackGroundManager>().ChangeBackGround();
         TouchBlock = false;
