@@ -53,9 +53,10 @@ namespace UnityEngine
             copy.transform.localPosition = source.transform.position;
             copy.transform.localRotation = source.transform.rotation;
             copy.transform.localScale = source.transform.localScale;
-            copy.activeSelf = source.activeSelf;
+            copy.activeSelf = false;
             foreach (Component c in source.components)
                 if (!(c is Transform)) copy.Attach(c.CloneFor(copy));
+            copy.SetActive(source.activeSelf);
             return copy as T;
         }
     }
