@@ -73,7 +73,6 @@ public static class Scenes
         audio.SoundOff = new Sprite { name = "SoundOff" };
         audio.BackSoundOn = Button("BackSoundOn", canvas, -450, 880, audio.ClickBgmSoundMute);
         audio.EffectSoundOn = Button("EffectSoundOn", canvas, -330, 880, audio.ClickEffectSoundMute);
-        audio.BackSoundOn.GetComponent<Image>().sprite = audio.SoundOn;
 
         ThirdPartyManagerIngame thirdParty = new GameObject("ThirdPartyManagerIngame").AddComponent<ThirdPartyManagerIngame>();
         thirdParty.LoadingImg = UI("Img_Loading", canvas, 0, 0, false);

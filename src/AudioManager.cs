@@ -46,13 +46,16 @@ public class AudioManager : MonoBehaviour
         // A missing key reads as 0, so sound starts unmuted on first play.
         BackSoundMute = PlayerPrefs.GetInt("MuteBackSound");
         EffectMute = PlayerPrefs.GetInt("MuteSoundEffect");
-        // The background button sprite is not set here, unlike the effect button below.
         if (BackSoundMute == 1)
         {
+            BackSoundOn.GetComponent<Image>().sprite = SoundOff;
             BgmSoundClip.mute = true;
         }
         else
+        {
+            BackSoundOn.GetComponent<Image>().sprite = SoundOn;
             BgmSoundClip.mute = false;
+        }
 
         if (EffectMute == 1)
         {

@@ -227,6 +227,7 @@ public class JobTests
 
         SceneManager.LoadScene("GameScene");
         player.Wait(0.1f);
+        Assert.Equal("SoundOff", Find<UnityEngine.UI.Image>("BackSoundOn").sprite.name);
         player.Run("click BackSoundOn");
 
         Assert.False(Find<AudioSource>("Bgm").mute);
