@@ -10,7 +10,7 @@ public static class Program
 {
     public static void Main()
     {
-        string prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "arrow-catch", "prefs.txt");
+        string prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "arrow-catch", "prefs.txt");
         Engine.Reset(prefs);
         Scenes.Register();
         Engine.LoadScene("Loading");
