@@ -33,8 +33,7 @@ public class ArrowMove : MonoBehaviour
     void Start()
     {
         
-        // Kept so StopMove can halt this one instance; ReSet starts fresh instances that this
-        // reference does not track.
+        // Kept so StopMove can halt the pending launch; ReSet stores each instance it starts here.
         coroutine = StartMove();
        
         TutorialOn = ObscuredPrefs.GetInt("TutorialOn" , 0);
@@ -141,7 +140,7 @@ public class ArrowMove : MonoBehaviour
         {
             MoveTime = 0f;
             Speed = Random.Range(30f, 32f);
-            StartCoroutine(StartMove());
+            StartCoroutine(coroutine = StartMove());
             StartCoroutine(StartTutorial());
             
         }
@@ -177,7 +176,7 @@ public class ArrowMove : MonoBehaviour
                     ObscuredPrefs.SetInt("ShowUI", 2);
                     MoveTime = 0f;
                     Speed = Random.Range(30f, 32f);
-                    StartCoroutine(StartMove());
+                    StartCoroutine(coroutine = StartMove());
                     return;
                 }
 
@@ -257,7 +256,7 @@ public class ArrowMove : MonoBehaviour
                 
             }
             
-            StartCoroutine(StartMove());
+            StartCoroutine(coroutine = StartMove());
         }
 
     }

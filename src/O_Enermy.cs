@@ -167,9 +167,9 @@ public class O_Enermy : MonoBehaviour
         spriteRender.DOFade(Random.Range(0.5f, 0.8f), 0f);
         tmpLineCol = M_GameManager.Instance.tmpLineCol;
         col.enabled = true;
-        // Pooled objects keep their old spin tween; pausing and resetting rotation keeps each
+        // Pooled objects keep their old spin tween; killing it and resetting rotation keeps each
         // reuse starting from the same pose.
-        trans.DOPause();
+        trans.DOKill();
         trans.rotation = firstRotation;
         trans.DORotate(new Vector3(0f, 0f, 180f), Random.Range(3f, 8f)).SetEase(Ease.Linear).SetLoops(-1);
         trans.DOScale(Random.Range(SettingVar.minEnemySize, SettingVar.maxEnemySize), 0f);

@@ -89,6 +89,7 @@ public class O_TouchPanel : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
         topY = Camera.main.ScreenToWorldPoint(topLine.position).y;
         firstDotObjectRot = dotObject.transform.rotation;
         firstDotObjectPos = dotObject.transform.position;
+        arrowDir = new Vector2(0f, 1f);
         InitEventListener();
        // Ranges are scaled from a 2208 px tall reference screen, e.g. 1104 px height halves them.
        startRange =  Screen.height / 2208f * SettingVar.startRange;

@@ -148,6 +148,7 @@ public class TrailRendererWith2DCollider : MonoBehaviour
         rightVertices.Clear();
 
         mesh.Clear();
+        collider.enabled = false;
 
         centerPositions.AddFirst(trans.position);
     }
@@ -222,6 +223,8 @@ public class TrailRendererWith2DCollider : MonoBehaviour
         leftVertices                = new LinkedList<Vertex>();
         rightVertices               = new LinkedList<Vertex>();
 
+        mesh.Clear();
+        collider.enabled            = false;
         SetMesh();
     }
 
@@ -315,6 +318,11 @@ public class TrailRendererWith2DCollider : MonoBehaviour
             after                           = after.Next;
         }
 
+        if (after != null)
+        {
+            lineLength                      += Vector3.Distance(before.Value, after.Value);
+        }
+
         // Trims oldest points while the trail is longer than nowLineLength, walking the pair back
         // one segment per removal.
         while (lineLength > nowLineLength && after != null)
@@ -392,7 +400,7 @@ public class TrailRendererWith2DCollider : MonoBehaviour
                 polyCollider.SetPath(0, polyPositions.ToArray());
             }
 
-            polyCollider.enabled    = true;
+            polyCollider.enabled    = colliderEnabled;
             // The polygon collider is live for only 0.1 seconds before the coroutine turns it off.
             StartCoroutine(MakePolyCollider());
     }
@@ -422,7 +430,7 @@ public class TrailRendererWith2DCollider : MonoBehaviour
             polyCollider.SetPath(0, polyPositions.ToArray());
         }
 
-            polyCollider.enabled        = true;
+            polyCollider.enabled        = colliderEnabled;
             StartCoroutine(MakePolyCollider());
     }
 
@@ -499,6 +507,7 @@ public class TrailRendererWith2DCollider : MonoBehaviour
         if (colliderEnabled)
         {
             collider.points         = colliderPoints;
+            collider.enabled        = true;
         }
 
         // Checks the newest segment against older ones, skipping its neighbour, which always
@@ -509,7 +518,7 @@ public class TrailRendererWith2DCollider : MonoBehaviour
             Vector2 startLinePos2       = (Vector2)centerPositions.First.Next.Value;
 
             LinkedListNode<Vector3> startLoop = centerPositions.First.Next.Next;
-            for (LinkedListNode<Vector3> checkPos = startLoop.Next; checkPos != centerPositions.Last; checkPos = checkPos.Next)
+            for (LinkedListNode<Vector3> checkPos = startLoop.Next; checkPos != null; checkPos = checkPos.Next)
             {
                 if (IsCross(startLinePos1, startLinePos2, (Vector2)startLoop.Value, (Vector2)checkPos.Value))
                 {
