@@ -381,7 +381,7 @@ public class TrailRendererWith2DCollider : MonoBehaviour
         {
             float   touchPosCheckDistance   = 0.5f;
 
-            Vector2 startLinePos            = (Vector2)(vertex.Value - position.Value);
+            Vector2 startLinePos            = vertex.Value - position.Value;
             Vector2 colVec                  = colPos - (Vector2)position.Value;
 
             Vector2 checkPosition           = (Vector2)position.Value + Vector2.Dot(startLinePos.normalized, colVec) * startLinePos.normalized;
@@ -461,7 +461,7 @@ public class TrailRendererWith2DCollider : MonoBehaviour
 
         for (int i = 0; i < centerPositions.Count; i++)
         {
-            colliderPoints[i]           = (Vector2)center.Value;
+            colliderPoints[i]           = center.Value;
             center                      = center.Next;
         }
 
@@ -514,13 +514,13 @@ public class TrailRendererWith2DCollider : MonoBehaviour
         // touches it; the first crossing closes a loop.
         if (centerPositions.Count >= 4)
         {
-            Vector2 startLinePos1       = (Vector2)centerPositions.First.Value;
-            Vector2 startLinePos2       = (Vector2)centerPositions.First.Next.Value;
+            Vector2 startLinePos1       = centerPositions.First.Value;
+            Vector2 startLinePos2       = centerPositions.First.Next.Value;
 
             LinkedListNode<Vector3> startLoop = centerPositions.First.Next.Next;
             for (LinkedListNode<Vector3> checkPos = startLoop.Next; checkPos != null; checkPos = checkPos.Next)
             {
-                if (IsCross(startLinePos1, startLinePos2, (Vector2)startLoop.Value, (Vector2)checkPos.Value))
+                if (IsCross(startLinePos1, startLinePos2, startLoop.Value, checkPos.Value))
                 {
                     MakePolyCollider(startLoop, startLinePos1);
                     break;
@@ -573,16 +573,8 @@ public class TrailRendererWith2DCollider : MonoBehaviour
             return false;
     }
 
-    Vector2 CrossDot(Vector2 tmpa, Vector2 tmpb, Vector2 tmpc, Vector2 tmpd)
+    Vector2 CrossDot(Vector2 a, Vector2 b, Vector2 c, Vector2 d)
     {
-        Vector2 a, b, c, d;
-
-        a   = new Vector2(tmpa.x, tmpa.y);
-        b   = new Vector2(tmpb.x, tmpb.y);
-        c   = new Vector2(tmpc.x, tmpc.y);
-        d   = new Vector2(tmpd.x, tmpd.y);
-
-
         float x = ((a.x - a.y * b.x) * (c.x - d.x) - (a.x - b.x) * (c.x * d.y - c.y * d.x)) / (a.x - b.x) * (c.y - d.y) - (a.y - b.y) * (c.x - d.x);
         float y = ((a.x - a.y * b.x) * (c.y - d.y) - (a.y - b.y) * (c.x * d.y - c.y * d.x)) / (a.x - b.x) * (c.y - d.y) - (a.y - b.y) * (c.x - d.x);
 
