@@ -28,7 +28,7 @@ public class O_TouchPanelInUpgrade : MonoBehaviour, IDragHandler, IPointerDownHa
     void Start () {
         // Scales the turn threshold from pixels at a 2208-pixel-tall reference screen, so 10
         // becomes 5 on a 1104-pixel screen.
-        rotateRange = (float)SettingVar.rotateRange * ((float)Screen.height / (float)2208);
+        rotateRange = SettingVar.rotateRange * (Screen.height / 2208f);
 
         // These viewport bounds are computed but the clamp uses the two range transforms instead.
         viewPosLeft = Camera.main.ViewportToWorldPoint(new Vector3(0.12f, 0, 0)).x; 
