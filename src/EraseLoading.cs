@@ -8,10 +8,10 @@ public class EraseLoading : MonoBehaviour {
     void OnEnable()
     {
         // Hides itself 6 s after each enable, whether or not anything else hides it first.
-        StartCoroutine(EraseRatingUsUI());
+        StartCoroutine(EraseLoadingUI());
     }
 
-    IEnumerator EraseRatingUsUI()
+    IEnumerator EraseLoadingUI()
     {
         yield return new WaitForSeconds(6f);
 
